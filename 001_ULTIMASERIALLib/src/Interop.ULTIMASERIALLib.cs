@@ -12,6 +12,52 @@ namespace ULTIMASERIALLib
     [ComImport, InterfaceType((short) 2), Guid("387E5FE3-C252-11D4-99DD-444553540000"), TypeLibType((short) 0x1010)]
     public interface _DUltimaSerial
     {
+        [DispId(1)]
+        ULTIMASERIALLib.enumDeviceType Device { get; set; }
+        [DispId(2)]
+        ULTIMASERIALLib.enumComPort CommPort { get; set; }
+        [DispId(3)]
+        short ChannelCount { get; set; }
+        [DispId(4)]
+        string Key { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(5)]
+        double SampleRate { get; set; }
+        [DispId(6)]
+        short EventLevel { get; set; }
+        [DispId(7)]
+        short AvailableData { get; set; }
+        [DispId(8)]
+        string SerialNumber { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(9)]
+        short PreTriggerLength { get; set; }
+        [DispId(10)]
+        short PostTriggerLength { get; set; }
+        [DispId(11)]
+        ULTIMASERIALLib.enumMode AcquisitionMode { get; set; }
+        [DispId(12)]
+        bool MaskOutDigitalBits { get; set; }
+        [DispId(13)]
+        ULTIMASERIALLib.enumTrigChn TriggerChannel { get; set; }
+        [DispId(14)]
+        short TriggerStatus { get; set; }
+        [DispId(15)]
+        int TriggerLevel { get; set; }
+        [DispId(16)]
+        bool SquareWaveOutput { get; set; }
+        [DispId(17)]
+        bool SmoothScrolling { get; set; }
+        [DispId(18)]
+        double DevQuitLevel { get; set; }
+        [DispId(19)]
+        int MaxBaudRate { get; set; }
+        [DispId(20)]
+        string IP { [return: MarshalAs(UnmanagedType.BStr)] get; [param: MarshalAs(UnmanagedType.BStr)] set; }
+        [DispId(21)]
+        bool RawData { get; set; }
+        [DispId(22)]
+        bool MatchSerialNumber { get; set; }
+        [DispId(23)]
+        short Debug { get; set; }
         /// <summary>
         /// Returned as a VARIANT (UnmanagedType.Struct) and boxed as object, so the caller must
         /// cast it to the array type it actually holds.
@@ -66,6 +112,10 @@ namespace ULTIMASERIALLib
         void SetDIODir(short data);
         [DispId(0x2a)]
         void DACOutput(ULTIMASERIALLib.enumDACPort chn, short data);
+        [DispId(0x2e), SpecialName]
+        void set_PChannel(short Index, ULTIMASERIALLib.enumChn p1);
+        [SpecialName, DispId(0x2e)]
+        ULTIMASERIALLib.enumChn get_PChannel(short Index);
         /// <summary>
         /// Indexed property split into setter and getter; both halves must keep the same DispId or
         /// the control sees two unrelated members.
@@ -123,6 +173,30 @@ namespace ULTIMASERIALLib
         void LimitLine([MarshalAs(UnmanagedType.BStr)] ref string Time, short Channel);
         [DispId(6)]
         void DeviceQuit();
+    }
+
+    /// <summary>
+    /// Managed view of the control's events. A handler added here on the COM object is routed by
+    /// the runtime through _DUltimaSerialEvents_EventProvider to the connection point.
+    /// </summary>
+    [ComEventInterface(typeof(_DUltimaSerialEvents), typeof(_DUltimaSerialEvents_EventProvider)), ComVisible(false)]
+    public interface _DUltimaSerialEvents_Event
+    {
+        event _DUltimaSerialEvents_DriverErrorEventHandler DriverError;
+        event _DUltimaSerialEvents_NewDataEventHandler NewData;
+        event _DUltimaSerialEvents_GapInDataStreamEventHandler GapInDataStream;
+        event _DUltimaSerialEvents_TriggerEventHandler Trigger;
+        event _DUltimaSerialEvents_LimitLineEventHandler LimitLine;
+        event _DUltimaSerialEvents_DeviceQuitEventHandler DeviceQuit;
+    }
+
+    /// <summary>
+    /// Coclass interface: `new UltimaSerial()` creates UltimaSerialClass, and the GUID is the
+    /// default interface's.
+    /// </summary>
+    [ComImport, Guid("387E5FE3-C252-11D4-99DD-444553540000"), CoClass(typeof(UltimaSerialClass))]
+    public interface UltimaSerial : _DUltimaSerial, _DUltimaSerialEvents_Event
+    {
     }
 
     /// <summary>
