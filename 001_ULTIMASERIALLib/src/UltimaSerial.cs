@@ -739,11 +739,29 @@ namespace ULTIMASERIALLib
 		}
 
 		/// <summary>
-		/// Only finalization is suppressed here. Sinks are unadvised only through the event remove
-		/// accessors.
+		/// Unadvises every sink that is still registered and releases the connection point, so no
+		/// callback arrives after disposal.
 		/// </summary>
 		public void Dispose()
 		{
+			Monitor.Enter(this);
+			try
+			{
+				if (this.m_ConnectionPoint != null)
+				{
+					foreach (_DUltimaSerialEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+					{
+						this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+					}
+					Marshal.ReleaseComObject(this.m_ConnectionPoint);
+					this.m_ConnectionPoint = null;
+					this.m_aEventSinkHelpers = null;
+				}
+			}
+			finally
+			{
+				Monitor.Exit(this);
+			}
 			GC.SuppressFinalize(this);
 		}
 	}
