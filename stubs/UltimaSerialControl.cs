@@ -274,9 +274,9 @@ namespace UltimaSerialStub
             return channel;
         }
 
-        public void set_PChannel(short Index, enumChn p1)
+        public void set_PChannel(short Index, enumChn Channel)
         {
-            this.channels[Index] = p1;
+            this.channels[Index] = Channel;
         }
 
         // A channel whose gain was never set has a gain of 1.
@@ -286,9 +286,9 @@ namespace UltimaSerialStub
             return this.gains.TryGetValue(Index, out gain) ? gain : (short) 1;
         }
 
-        public void set_PGain(short Index, short p1)
+        public void set_PGain(short Index, short Gain)
         {
-            this.gains[Index] = p1;
+            this.gains[Index] = Gain;
         }
 
         public short get_POption(short Index)
@@ -298,9 +298,9 @@ namespace UltimaSerialStub
             return option;
         }
 
-        public void set_POption(short Index, short p1)
+        public void set_POption(short Index, short Option)
         {
-            this.options[Index] = p1;
+            this.options[Index] = Option;
         }
 
         public short GetDataPt() { throw new NotSupportedException(); }

@@ -701,13 +701,13 @@ namespace AxULTIMASERIALLib
 			return this.ocx.get_PGain(index);
 		}
 		
-		public virtual void set_PGain(short index, short param0)
+		public virtual void set_PGain(short index, short gain)
 		{
 			if (this.ocx == null)
 			{
 				throw new AxHost.InvalidActiveXStateException("set_PGain", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
-			this.ocx.set_PGain(index, param0);
+			this.ocx.set_PGain(index, gain);
 		}
 		
 		public virtual short get_POption(short index)
@@ -719,13 +719,13 @@ namespace AxULTIMASERIALLib
 			return this.ocx.get_POption(index);
 		}
 		
-		public virtual void set_POption(short index, short param0)
+		public virtual void set_POption(short index, short option)
 		{
 			if (this.ocx == null)
 			{
 				throw new AxHost.InvalidActiveXStateException("set_POption", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
-			this.ocx.set_POption(index, param0);
+			this.ocx.set_POption(index, option);
 		}
 		
 		public virtual short ScanDevice(short index)
@@ -931,13 +931,13 @@ namespace AxULTIMASERIALLib
 			return this.ocx.get_PChannel(index);
 		}
 		
-		public virtual void set_PChannel(short index, ULTIMASERIALLib.enumChn param0)
+		public virtual void set_PChannel(short index, ULTIMASERIALLib.enumChn channel)
 		{
 			if (this.ocx == null)
 			{
 				throw new AxHost.InvalidActiveXStateException("set_PChannel", AxHost.ActiveXInvokeKind.MethodInvoke);
 			}
-			this.ocx.set_PChannel(index, param0);
+			this.ocx.set_PChannel(index, channel);
 		}
 		
 		public virtual string GetDescription()

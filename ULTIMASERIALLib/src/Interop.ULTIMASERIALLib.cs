@@ -113,7 +113,7 @@ namespace ULTIMASERIALLib
         [DispId(0x2a)]
         void DACOutput(ULTIMASERIALLib.enumDACPort chn, short data);
         [DispId(0x2e), SpecialName]
-        void set_PChannel(short Index, ULTIMASERIALLib.enumChn p1);
+        void set_PChannel(short Index, ULTIMASERIALLib.enumChn Channel);
         [SpecialName, DispId(0x2e)]
         ULTIMASERIALLib.enumChn get_PChannel(short Index);
         /// <summary>
@@ -121,7 +121,7 @@ namespace ULTIMASERIALLib
         /// the control sees two unrelated members.
         /// </summary>
         [DispId(0x2f), SpecialName]
-        void set_PGain(short Index, short p1);
+        void set_PGain(short Index, short Gain);
         [SpecialName, DispId(0x2f)]
         short get_PGain(short Index);
         /// <summary>
@@ -129,7 +129,7 @@ namespace ULTIMASERIALLib
         /// its DispId.
         /// </summary>
         [DispId(0x30), SpecialName, TypeLibFunc((short) 0x40)]
-        void set_POption(short Index, short p1);
+        void set_POption(short Index, short Option);
         [DispId(0x30), SpecialName, TypeLibFunc((short) 0x40)]
         short get_POption(short Index);
         [DispId(0x2b)]

@@ -322,7 +322,7 @@ namespace ULTIMASERIALLib
         public virtual extern enumChn get_PChannel([In] short Index);
         [DispId(0x2e)]
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern void set_PChannel([In] short Index, [In] enumChn p1);
+        public virtual extern void set_PChannel([In] short Index, [In] enumChn Channel);
         /// <summary>
         /// get_PGain and set_PGain share DispId 0x2f. They are the get and put halves of one
         /// indexed property.
@@ -332,7 +332,7 @@ namespace ULTIMASERIALLib
         public virtual extern short get_PGain([In] short Index);
         [DispId(0x2f)]
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
-        public virtual extern void set_PGain([In] short Index, [In] short p1);
+        public virtual extern void set_PGain([In] short Index, [In] short Gain);
         /// <summary>
         /// This shares DispId 0x30 with get_POption and forms the put half of the same indexed
         /// property.
@@ -340,7 +340,7 @@ namespace ULTIMASERIALLib
         [TypeLibFunc(TypeLibFuncFlags.FHidden)]
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [DispId(0x30)]
-        public virtual extern void set_POption([In] short Index, [In] short p1);
+        public virtual extern void set_POption([In] short Index, [In] short Option);
         [DispId(0x31)]
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
         [TypeLibFunc(TypeLibFuncFlags.FHidden)]
@@ -808,11 +808,11 @@ namespace ULTIMASERIALLib
 			}
 		}
 
-		public void DriverError(short a)
+		public void DriverError(short ErrorCode)
 		{
 			if (this.m_DriverErrorDelegate != null)
 			{
-				this.m_DriverErrorDelegate(a);
+				this.m_DriverErrorDelegate(ErrorCode);
 			}
 		}
 
@@ -828,30 +828,30 @@ namespace ULTIMASERIALLib
 		/// The string is passed by ref, so a value the handler assigns is returned to the COM
 		/// caller.
 		/// </summary>
-		public void LimitLine(ref string a, short b)
+		public void LimitLine(ref string Time, short Channel)
 		{
 			if (this.m_LimitLineDelegate != null)
 			{
-				this.m_LimitLineDelegate(ref a, b);
+				this.m_LimitLineDelegate(ref Time, Channel);
 			}
 		}
 
-		public void NewData(short a)
+		public void NewData(short Count)
 		{
 			if (this.m_NewDataDelegate != null)
 			{
-				this.m_NewDataDelegate(a);
+				this.m_NewDataDelegate(Count);
 			}
 		}
 
 		/// <summary>
 		/// As with LimitLine, a handler's change to the ref string goes back to the caller.
 		/// </summary>
-		public void Trigger(ref string a)
+		public void Trigger(ref string Time)
 		{
 			if (this.m_TriggerDelegate != null)
 			{
-				this.m_TriggerDelegate(ref a);
+				this.m_TriggerDelegate(ref Time);
 			}
 		}
 	}
