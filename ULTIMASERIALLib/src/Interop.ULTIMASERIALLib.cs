@@ -5,11 +5,11 @@ namespace ULTIMASERIALLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Dispatch-only COM interface (InterfaceType 2 is InterfaceIsIDispatch), so every call is
+    /// Dispatch-only COM interface (InterfaceIsIDispatch), so every call is
     /// late-bound through IDispatch and matched to the control by DispId, not by member order or
     /// name.
     /// </summary>
-    [ComImport, InterfaceType((short) 2), Guid("387E5FE3-C252-11D4-99DD-444553540000"), TypeLibType((short) 0x1010)]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("387E5FE3-C252-11D4-99DD-444553540000"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDispatchable)]
     public interface _DUltimaSerial
     {
         [DispId(1)]
@@ -97,7 +97,7 @@ namespace ULTIMASERIALLib
         string MapErrorMessage(int ErrorCode);
         [DispId(0x23)]
         void SetLimitLine(short Channel, int LimitLine);
-        [TypeLibFunc((short) 0x40), DispId(0x24)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden), DispId(0x24)]
         short GetDataPt();
         [DispId(0x25)]
         void ResetAvailCounter();
@@ -125,18 +125,18 @@ namespace ULTIMASERIALLib
         [SpecialName, DispId(0x2f)]
         short get_PGain(short Index);
         /// <summary>
-        /// TypeLibFunc 0x40 marks this member hidden in the type library; it stays callable through
-        /// its DispId.
+        /// TypeLibFuncFlags.FHidden marks this member hidden in the type library; it stays callable
+        /// through its DispId.
         /// </summary>
-        [DispId(0x30), SpecialName, TypeLibFunc((short) 0x40)]
+        [DispId(0x30), SpecialName, TypeLibFunc(TypeLibFuncFlags.FHidden)]
         void set_POption(short Index, short Option);
-        [DispId(0x30), SpecialName, TypeLibFunc((short) 0x40)]
+        [DispId(0x30), SpecialName, TypeLibFunc(TypeLibFuncFlags.FHidden)]
         short get_POption(short Index);
         [DispId(0x2b)]
         short ScanDevice(short Index);
-        [DispId(0x31), TypeLibFunc((short) 0x40), SpecialName]
+        [DispId(0x31), TypeLibFunc(TypeLibFuncFlags.FHidden), SpecialName]
         short get_PScaling(short Index);
-        [TypeLibFunc((short) 0x40), SpecialName, DispId(50)]
+        [TypeLibFunc(TypeLibFuncFlags.FHidden), SpecialName, DispId(50)]
         short get_POffset(short Index);
         [DispId(0x2c)]
         short SetDescription([MarshalAs(UnmanagedType.BStr)] string Text);
@@ -154,7 +154,7 @@ namespace ULTIMASERIALLib
     /// Source interface for the control's events; an event sink must implement these DispIds for
     /// the calls to reach it.
     /// </summary>
-    [ComImport, Guid("387E5FE4-C252-11D4-99DD-444553540000"), InterfaceType((short) 2), TypeLibType((short) 0x1000)]
+    [ComImport, Guid("387E5FE4-C252-11D4-99DD-444553540000"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _DUltimaSerialEvents
     {
         [DispId(1)]
