@@ -362,15 +362,11 @@ namespace ULTIMASERIALLib
 		// Methods
 		private void Init()
 		{
-			IConnectionPoint point;
-			// The connection point is looked up by the interface identifier built from these
-			// bytes. Init has no null check after the lookup, so the container must expose this
-			// connection point.
-			Guid guid = new Guid(new byte[] { 
-				0xe4, 0x5f, 0x7e, 0x38, 0x52, 0xc2, 0xd4, 0x11, 0x99, 0xdd, 0x44, 0x45, 0x53, 0x54, 0, 0
-			 });
-			this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out point);
-			this.m_ConnectionPoint = (IConnectionPoint) point;
+			// The connection point is looked up by the interface identifier of
+			// _DUltimaSerialEvents. Init has no null check after the lookup, so the container must
+			// expose this connection point.
+			Guid guid = typeof(_DUltimaSerialEvents).GUID;
+			this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out this.m_ConnectionPoint);
 			// A fresh list is made on each Init, which replaces the list nulled by the last
 			// removal.
 			this.m_aEventSinkHelpers = new ArrayList();
@@ -393,7 +389,6 @@ namespace ULTIMASERIALLib
 				Monitor.Enter(this);
 				try
 				{
-					int num;
 					// m_ConnectionPoint is null both before the first subscription and after the
 					// last one is removed. Either way, Init must run before Advise.
 					if (this.m_ConnectionPoint == null)
@@ -404,10 +399,9 @@ namespace ULTIMASERIALLib
 					// same delegate. Adding one handler twice therefore makes two sinks, and each
 					// remove drops only the first match.
 					_DUltimaSerialEvents_SinkHelper sinkObject = new _DUltimaSerialEvents_SinkHelper();
-					this.m_ConnectionPoint.Advise(sinkObject, out num);
 					// The cookie is stored on the sink so that remove can Unadvise exactly this
 					// sink and no other.
-					sinkObject.m_dwCookie = num;
+					this.m_ConnectionPoint.Advise(sinkObject, out sinkObject.m_dwCookie);
 					sinkObject.m_DeviceQuitDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkObject);
 				}
@@ -465,14 +459,12 @@ namespace ULTIMASERIALLib
 				Monitor.Enter(this);
 				try
 				{
-					int num;
 					if (this.m_ConnectionPoint == null)
 					{
 						this.Init();
 					}
 					_DUltimaSerialEvents_SinkHelper sinkObject = new _DUltimaSerialEvents_SinkHelper();
-					this.m_ConnectionPoint.Advise(sinkObject, out num);
-					sinkObject.m_dwCookie = num;
+					this.m_ConnectionPoint.Advise(sinkObject, out sinkObject.m_dwCookie);
 					sinkObject.m_DriverErrorDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkObject);
 				}
@@ -521,14 +513,12 @@ namespace ULTIMASERIALLib
 				Monitor.Enter(this);
 				try
 				{
-					int num;
 					if (this.m_ConnectionPoint == null)
 					{
 						this.Init();
 					}
 					_DUltimaSerialEvents_SinkHelper sinkObject = new _DUltimaSerialEvents_SinkHelper();
-					this.m_ConnectionPoint.Advise(sinkObject, out num);
-					sinkObject.m_dwCookie = num;
+					this.m_ConnectionPoint.Advise(sinkObject, out sinkObject.m_dwCookie);
 					sinkObject.m_GapInDataStreamDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkObject);
 				}
@@ -577,14 +567,12 @@ namespace ULTIMASERIALLib
 				Monitor.Enter(this);
 				try
 				{
-					int num;
 					if (this.m_ConnectionPoint == null)
 					{
 						this.Init();
 					}
 					_DUltimaSerialEvents_SinkHelper sinkObject = new _DUltimaSerialEvents_SinkHelper();
-					this.m_ConnectionPoint.Advise(sinkObject, out num);
-					sinkObject.m_dwCookie = num;
+					this.m_ConnectionPoint.Advise(sinkObject, out sinkObject.m_dwCookie);
 					sinkObject.m_LimitLineDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkObject);
 				}
@@ -633,14 +621,12 @@ namespace ULTIMASERIALLib
 				Monitor.Enter(this);
 				try
 				{
-					int num;
 					if (this.m_ConnectionPoint == null)
 					{
 						this.Init();
 					}
 					_DUltimaSerialEvents_SinkHelper sinkObject = new _DUltimaSerialEvents_SinkHelper();
-					this.m_ConnectionPoint.Advise(sinkObject, out num);
-					sinkObject.m_dwCookie = num;
+					this.m_ConnectionPoint.Advise(sinkObject, out sinkObject.m_dwCookie);
 					sinkObject.m_NewDataDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkObject);
 				}
@@ -689,14 +675,12 @@ namespace ULTIMASERIALLib
 				Monitor.Enter(this);
 				try
 				{
-					int num;
 					if (this.m_ConnectionPoint == null)
 					{
 						this.Init();
 					}
 					_DUltimaSerialEvents_SinkHelper sinkObject = new _DUltimaSerialEvents_SinkHelper();
-					this.m_ConnectionPoint.Advise(sinkObject, out num);
-					sinkObject.m_dwCookie = num;
+					this.m_ConnectionPoint.Advise(sinkObject, out sinkObject.m_dwCookie);
 					sinkObject.m_TriggerDelegate = value;
 					this.m_aEventSinkHelpers.Add(sinkObject);
 				}
